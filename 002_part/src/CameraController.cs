@@ -83,9 +83,8 @@ public class CameraController : MonoBehaviour
             transform.position = Vector3.Lerp(transform.position, target.transform.position + currentOffset,
                 Time.deltaTime * moveLerpMultiplier);
             
-            // This requires currentParams from an earlier SetFollowType; SetGlobalTarget alone
-            // does not set it.
-            Quaternion q = Quaternion.LookRotation(target.position - transform.position) * Quaternion.Euler(currentParams.angleOffset.x, currentParams.angleOffset.y, currentParams.angleOffset.z);
+            Vector3 angleOffset = currentParams?.angleOffset ?? Vector3.zero;
+            Quaternion q = Quaternion.LookRotation(target.position - transform.position) * Quaternion.Euler(angleOffset.x, angleOffset.y, angleOffset.z);
             transform.rotation = Quaternion.Lerp(transform.rotation, q, Time.deltaTime * rotationLerpMultiplier);
         }
     }
