@@ -28,6 +28,13 @@ public class TurnTests
         Assert.Equal(new Vector3(9999, 9999, 9999), Object.FindObjectOfType<Arrow>().transform.position);
         Assert.Null(Object.FindObjectOfType<Brushes>());
         Assert.Equal(turnZone, Assert.Single(second.stones).transform.position);
+
+        // After the last player the turn wraps around to player 0.
+        for (int frame = 0; frame < 3600 && first.stones.Count == 1; frame++)
+        {
+            Engine.Frame(Example.FrameTime);
+        }
+        Assert.Equal(2, first.stones.Count);
     }
 
     [Fact]
@@ -86,5 +93,30 @@ public class TurnTests
         float stopped = brush1.localPosition.x;
         Engine.Frame(Example.FrameTime);
         Assert.Equal(stopped, brush1.localPosition.x);
+    }
+
+    [Fact]
+    public void StoneCurlsToItsHandSideAndStopsOnceEvenWhenSwept()
+    {
+        Example.Build();
+        var rests = new Vector3[3];
+        for (int i = 0; i < rests.Length; i++)
+        {
+            var stone = Object.Instantiate(ItemManager.Instance.GetStone(0), Vector3.zero, Quaternion.identity).GetComponent<Stone>();
+            int stops = 0;
+            stone.Initialize(null, i % 2);
+            stone.Throw(Vector3.forward * 5);
+            stone.AddOnStopListener(() => stops++);
+            for (int frame = 0; frame < 1800; frame++)
+            {
+                // The third stone, of hand 0, is swept all the way.
+                stone.BrushStone(Vector3.forward, i == 2 ? 1f : 0f);
+                Engine.Frame(Example.FrameTime);
+            }
+            Assert.Equal(1, stops);
+            rests[i] = stone.transform.position;
+        }
+        Assert.True(rests[0].x < 0 && rests[1].x > 0, rests[0] + " " + rests[1]);
+        Assert.True(rests[2].z > rests[0].z + 1, rests[0] + " " + rests[2]);
     }
 }

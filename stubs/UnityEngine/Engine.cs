@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -32,7 +33,7 @@ namespace UnityEngine
             {
                 if (go.Live)
                 {
-                    behaviours.AddRange(go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
+                    behaviours.AddRange(go.components.OfType<MonoBehaviour>());
                 }
             }
             foreach (var b in behaviours)
