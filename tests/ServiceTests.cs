@@ -68,8 +68,8 @@ public class ServiceTests
     {
         Example.Build();
         PlayerPrefs.SetInt(MoneyController.MoneyKey, 5);
-        LANRIDORCheatGUI.PressAddMoney(1);
-        Assert.Equal(50005, PlayerPrefs.GetInt(MoneyController.MoneyKey));
+        LANRIDORCheatGUI.PressAddMoney(7);
+        Assert.Equal(12, PlayerPrefs.GetInt(MoneyController.MoneyKey));
 
         LANRIDORCheatGUI.PressClearPrefs();
         Assert.Equal(0, PlayerPrefs.GetInt(MoneyController.MoneyKey));

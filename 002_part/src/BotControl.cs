@@ -51,7 +51,6 @@ public class BotControl : Control
             arrow.DrawArrow(newClickPoint, q, 15f);
         }
 
-        arrow.DrawArrow(clickPoint + Vector3.up * 0.2f, q, pwr);
         // The unit direction is in this object's local space, and pwr scales it, so power alone
         // sets throw strength.
         StartCoroutine(ThrowAfterDelay(throwVector.normalized, pwr, 1f));

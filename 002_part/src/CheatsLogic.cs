@@ -20,7 +20,7 @@ public class CheatsLogic : MonoBehaviour
 
     private void AddMoney(int amount)
     {
-        MoneyController.Instance.AddMoney(50000);
+        MoneyController.Instance.AddMoney(amount);
     }
 
     private void OnClearPrefs()
