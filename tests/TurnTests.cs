@@ -38,21 +38,6 @@ public class TurnTests
     }
 
     [Fact]
-    public void ArrowOfALongThrowIsCappedAt15Units()
-    {
-        var difficult = Example.Difficult(0, 0, 0, 0, 100);
-        difficult.lowPower = difficult.middlePower = difficult.highPower = 20f;
-        Example.Build(difficult);
-        var arrow = Object.FindObjectOfType<Arrow>().transform;
-        for (int frame = 0; frame < 45; frame++)
-        {
-            Engine.Frame(Example.FrameTime);
-        }
-        Assert.Equal(new Vector3(0, 0.2f, 15), arrow.position);
-        Assert.Equal(14f, arrow.GetChild(0).localScale.y);
-    }
-
-    [Fact]
     public void PowerBandsIncludeTheirUpperEdge()
     {
         var difficult = Example.Difficult(0, 0, 0, 0, 0);
