@@ -95,22 +95,12 @@ public class BalanceLoader : MonoBehaviour
 
     public static OptionBalance GetOptions()
     {
-        if (optionBalance != null)
-        {
-            return optionBalance;
-        }
-        
-        return null;
+        return optionBalance;
     }
 
     public static GameBalance GetGameBalance()
     {
-        if (gameBalance != null)
-        {
-            return gameBalance;
-        }
-
-        return null;
+        return gameBalance;
     }
     
     public static ShopCost GetCost(int id)
