@@ -26,14 +26,12 @@ public class BotDifficult : ScriptableObject
         
         // Half the throws mirror the range to the negative side. Min and max are sorted, so their
         // order in the asset does not matter. For example, 5 and 10 give either 5..10 or -10..-5.
-        bool direction = UnityEngine.Random.Range(0, 2) == 1;
+        bool mirrored = UnityEngine.Random.Range(0, 2) == 1;
 
-        if (direction)
+        if (mirrored)
         {
-            var ac1 = -1 * minAngle;
-            var ac2 = -1 * maxAngle;
-            actualMinAngle = Mathf.Min(ac1, ac2);
-            actualMaxAngle = Mathf.Max(ac1, ac2);
+            actualMinAngle = Mathf.Min(-minAngle, -maxAngle);
+            actualMaxAngle = Mathf.Max(-minAngle, -maxAngle);
         }
         else
         {
@@ -41,20 +39,18 @@ public class BotDifficult : ScriptableObject
             actualMaxAngle = Mathf.Max(minAngle, maxAngle);
         }
 
-        float angle = UnityEngine.Random.Range(actualMinAngle, actualMaxAngle);
-
-        return angle;
+        return UnityEngine.Random.Range(actualMinAngle, actualMaxAngle);
     }
 
     public float GetThrowPower()
     {
         // A roll up to the low chance is low; up to low plus middle is middle; anything higher is
         // high. For example, with 30/40: 0-30 low, 31-70 middle, 71-99 high.
-        int _powerChance = UnityEngine.Random.Range(0, 100);
+        int powerChance = UnityEngine.Random.Range(0, 100);
 
-        if (_powerChance > lowPowerThrowChance && _powerChance > lowPowerThrowChance)
+        if (powerChance > lowPowerThrowChance)
         {
-            if (_powerChance > lowPowerThrowChance + middlePowerThrowChance)
+            if (powerChance > lowPowerThrowChance + middlePowerThrowChance)
             {
                 Debug.Log("Bot High power throw");
                 return highPower;
