@@ -53,7 +53,7 @@ public class BotControl : Control
 
         // The unit direction is in this object's local space, and pwr scales it, so power alone
         // sets throw strength.
-        StartCoroutine(ThrowAfterDelay(throwVector.normalized, pwr, 1f));
+        StartCoroutine(ThrowAfterDelay(throwVector, pwr, 1f));
     }
 
     public void OnStoneStopped()
@@ -79,7 +79,7 @@ public class BotControl : Control
         tempPlayerObject.transform.position = currentThrowStone.transform.position;
         tempPlayerObject.transform.rotation *= Quaternion.Euler(0f, angle, 0f);
 
-        var lookPoint = (tempPlayerObject.transform.position) + tempPlayerObject.transform.forward * pwr;
+        var lookPoint = tempPlayerObject.transform.position + tempPlayerObject.transform.forward * pwr;
         Destroy(tempPlayerObject);
         return lookPoint;
     }
