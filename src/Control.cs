@@ -46,11 +46,11 @@ public class Control : MonoBehaviour
 
     private void OnBalanceLoaded()
     {
-        var b = BalanceLoader.GetGameBalance();
-        if (b != null)
+        var balance = BalanceLoader.GetGameBalance();
+        if (balance != null)
         {
-            throwMultiplier = b.throwPowerMultiplier;
-            brushMultiplier = b.brushPowerMultiplier;
+            throwMultiplier = balance.throwPowerMultiplier;
+            brushMultiplier = balance.brushPowerMultiplier;
         }
     }
 
