@@ -22,7 +22,7 @@ public class CameraController : MonoBehaviour
     private FollowParams[] followParams;
 
     [SerializeField]
-    private Vector3 currentOffset = new Vector3(0, 0f, 0);
+    private Vector3 currentOffset = Vector3.zero;
     
     private FollowParams currentParams;
     
