@@ -9,7 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public class FlurryButton : MonoBehaviour
     {
-        [SerializeField]
         public enum FlurryEvents
         {
             TapPlayGame,
